@@ -18,6 +18,7 @@ namespace AssemblyResolution {
         /// NoInlining keeps this method a separate frame, so it can be called before any type from
         /// a bundled library is touched.
         /// </summary>
+        [System.Runtime.CompilerServices.ModuleInitializer]
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void RegisterResolver() {
             // Guards against attaching the handler twice; the flag is not locked, so concurrent
