@@ -1,0 +1,7 @@
+namespace Bundled
+{
+    public class Greeter
+    {
+        public static string Hello() => "hello from Bundled";
+    }
+}
