@@ -107,9 +107,9 @@ namespace AssemblyResolution {
                         {
                             string folder = Path.Combine(Path.GetTempPath(), resourceName);
                             string filePath = Path.Combine(folder, assemblyName + ResourceKeys.ResourceKeyCodec.ejmAsiCMZ(174));
-                            // An existing file is reused as is, so a stale copy in the temp folder
-                            // is not overwritten.
-                            if (!File.Exists(filePath))
+                            // An existing file is reused only if it holds the bundled bytes, so a
+                            // stale copy from an older build is overwritten.
+                            if (!File.Exists(filePath) || !File.ReadAllBytes(filePath).AsSpan().SequenceEqual(rawAssembly))
                             {
                                 Directory.CreateDirectory(Path.GetDirectoryName(filePath));
                                 using (FileStream output = new FileStream(filePath, FileMode.Create, FileAccess.Write))

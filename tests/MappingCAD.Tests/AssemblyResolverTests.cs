@@ -44,7 +44,13 @@ namespace MappingCAD.Tests
 
             MemoryStream resource = new MemoryStream();
             typeof(AssemblyResolverTests).Assembly.GetManifestResourceStream(key).CopyTo(resource);
-            Assert.Equal(resource.ToArray(), File.ReadAllBytes(Path.Combine(folder, "NotAnAssembly")));
+            string file = Path.Combine(folder, "NotAnAssembly");
+            Assert.Equal(resource.ToArray(), File.ReadAllBytes(file));
+
+            // A copy left by an older build is replaced by the bundled bytes.
+            File.WriteAllText(file, "older build");
+            Assert.Throws<FileNotFoundException>(() => Assembly.Load("NotAnAssembly"));
+            Assert.Equal(resource.ToArray(), File.ReadAllBytes(file));
         }
     }
 }
