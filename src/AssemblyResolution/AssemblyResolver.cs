@@ -68,7 +68,7 @@ namespace AssemblyResolution {
                     byte[] nameBytes = Encoding.Unicode.GetBytes(assemblyName);
                     // The resource name is derived from the simple name, so each bundled library
                     // has a single fixed resource key.
-                    string resourceName = ResourceKeys.ResourceKeyCodec.ejmAsiCMZ(142) + Convert.ToBase64String(ResourceKeys.ResourceKeyCodec.eOIhJZwaj(nameBytes));
+                    string resourceName = ResourceKeys.ResourceKeyCodec.ejmAsiCMZ(142) + Convert.ToBase64String(MD5.HashData(nameBytes));
                     Stream resourceStream = typeof(AssemblyResolver).Assembly.GetManifestResourceStream(resourceName);
                     if (resourceStream == null)
                     {
