@@ -68,7 +68,7 @@ namespace AssemblyResolution {
                     byte[] nameBytes = Encoding.Unicode.GetBytes(assemblyName);
                     // The resource name is derived from the simple name, so each bundled library
                     // has a single fixed resource key.
-                    string resourceName = ResourceKeys.ResourceKeyCodec.ejmAsiCMZ(142) + Convert.ToBase64String(MD5.HashData(nameBytes));
+                    string resourceName = ResourceKeys.ResourceKeyCodec.GetString(142) + Convert.ToBase64String(MD5.HashData(nameBytes));
                     Stream resourceStream = typeof(AssemblyResolver).Assembly.GetManifestResourceStream(resourceName);
                     if (resourceStream == null)
                     {
@@ -106,7 +106,7 @@ namespace AssemblyResolution {
                         if (loadFromDisk)
                         {
                             string folder = Path.Combine(Path.GetTempPath(), resourceName);
-                            string filePath = Path.Combine(folder, assemblyName + ResourceKeys.ResourceKeyCodec.ejmAsiCMZ(174));
+                            string filePath = Path.Combine(folder, assemblyName + ResourceKeys.ResourceKeyCodec.GetString(174));
                             // An existing file is reused only if it holds the bundled bytes, so a
                             // stale copy from an older build is overwritten.
                             if (!File.Exists(filePath) || !File.ReadAllBytes(filePath).AsSpan().SequenceEqual(rawAssembly))
