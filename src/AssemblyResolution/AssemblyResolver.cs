@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -18,19 +19,18 @@ namespace AssemblyResolution {
         /// NoInlining keeps this method a separate frame, so it can be called before any type from
         /// a bundled library is touched.
         /// </summary>
-        [System.Runtime.CompilerServices.ModuleInitializer]
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [ModuleInitializer]
+        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void RegisterResolver() {
             // Guards against attaching the handler twice; the flag is not locked, so concurrent
             // first calls could both subscribe.
-            if (isRegistered == false) {
+            if (!isRegistered) {
                 isRegistered = true;
-                AppDomain domain = AppDomain.CurrentDomain;
-                domain.AssemblyResolve += new ResolveEventHandler(ResolveAssembly);
+                AppDomain.CurrentDomain.AssemblyResolve += ResolveAssembly;
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [MethodImpl(MethodImplOptions.NoInlining)]
         private static Assembly ResolveAssembly(object sender, ResolveEventArgs e) {
             // The lock serialises resolution so the cache and the temp-file write are not raced by
             // threads resolving at the same time.
@@ -137,7 +137,7 @@ namespace AssemblyResolution {
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [MethodImpl(MethodImplOptions.NoInlining)]
         private static string GetSimpleName(string fullName) {
             string text = fullName.Trim();
             int commaIndex = text.IndexOf(',');
